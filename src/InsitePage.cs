@@ -12,6 +12,7 @@ public class InsitePage : MonoBehaviour
     string trackingId;
 
     public float defaultDistance = 200.0f;
+    public string apiUrl = "https://insite.example/api/v1/page/";
 
     List<GameObject> _objects = new List<GameObject>();
 
@@ -55,7 +56,11 @@ public class InsitePage : MonoBehaviour
 
     public void ExitApp()
     {
-        string url = "lorsazo://home";
+        OpenExternalUrl("lorsazo://home");
+    }
+
+    public static void OpenExternalUrl(string url)
+    {
         // On Android the URL is handed to the host activity through JNI. Other platforms call the
         // native OnMarkerObjectClick export.
         if (Application.platform == RuntimePlatform.Android)
@@ -86,7 +91,7 @@ public class InsitePage : MonoBehaviour
 
     IEnumerator loadRemoteData(string trackingId)
     {
-        string server = "https://insite.example/api/v1/page/" + trackingId;
+        string server = apiUrl + trackingId;
 
         WWW www = new WWW(server);
         // The coroutine suspends here until the request finishes, so markers appear one frame or
@@ -101,7 +106,7 @@ public class InsitePage : MonoBehaviour
         {
             var json = JSON.Parse(www.text);
 
-            if (json["data"]["success"].AsBool)
+            if (!json["data"]["success"].AsBool)
             {
                 Debug.Log("API ERROR");
             }
