@@ -50,6 +50,7 @@ public class InsitePage : MonoBehaviour
         {
             DestroyObjects();
         }
+        StopAllCoroutines();
         this.trackingId = trackingId;
         StartCoroutine(loadRemoteData(trackingId));
     }

@@ -5,9 +5,8 @@ namespace SimpleJSON;
 
 public static class JSON { public static JSONNode Parse(string text) => new(JsonNode.Parse(text)); }
 
-public class JSONNode(JsonNode node)
+public record JSONNode(JsonNode node)
 {
-    JsonNode node = node;
     public JSONNode this[string key] => new(node?[key]);
     public JSONNode this[int index] => new(node[index]);
     public bool AsBool => (bool?)node ?? false;

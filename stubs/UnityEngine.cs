@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine.
 global using Vector3 = System.Numerics.Vector3;
 using System.Collections;
-using System.Net;
 using System.Reflection;
 
 namespace UnityEngine;
@@ -51,11 +50,11 @@ public class MonoBehaviour : Component
 
     public void StartCoroutine(IEnumerator routine)
     {
-        if (routine.MoveNext())
-        {
-            routines.Add(routine);
-        }
+        routine.MoveNext();
+        routines.Add(routine);
     }
+
+    public void StopAllCoroutines() => routines.Clear();
 }
 
 public class Camera : Component { public static Camera main; }
@@ -108,7 +107,7 @@ public class WWW
     {
         try
         {
-            text = new WebClient().DownloadString(url);
+            text = new System.Net.WebClient().DownloadString(url);
             texture = new Texture2D { name = url };
         }
         catch (Exception e)
