@@ -24,11 +24,10 @@ public class InsitePage : MonoBehaviour
         }
         
         var dist = Vector3.Distance(this.transform.position, Camera.main.gameObject.transform.position);
-        var distCm = dist;
         
         // Distances above 1 grow at half rate, and 1 or less is clamped to 1. For example, dist
         // 201 gives (200*0.5+1)/200/148.5, about 0.0034.
-        var relativeScale = (distCm > 1 ? ((distCm - 1)*0.5f) + 1 : 1) / defaultDistance * (1.0f / 148.5f);
+        var relativeScale = (dist > 1 ? ((dist - 1)*0.5f) + 1 : 1) / defaultDistance * (1.0f / 148.5f);
 
         // GetComponentsInChildren includes this object's own transform, so the page root is
         // rescaled every frame as well.
