@@ -100,7 +100,7 @@ public class InsitePage : MonoBehaviour
 
         if (www.error != null)
         {
-            Debug.Log(www.error.ToString());
+            Debug.Log(www.error);
         }
         else
         {
@@ -132,12 +132,12 @@ public class InsitePage : MonoBehaviour
                     );
 
                     newMarker.transform.localScale = new Vector3(
-                        json["tracking_data"][i]["scale"]["x"].AsFloat * 1.0f * factor,
-                        json["tracking_data"][i]["scale"]["y"].AsFloat * 1.0f * factor,
-                        json["tracking_data"][i]["scale"]["z"].AsFloat * 1.0f * factor
+                        json["tracking_data"][i]["scale"]["x"].AsFloat * factor,
+                        json["tracking_data"][i]["scale"]["y"].AsFloat * factor,
+                        json["tracking_data"][i]["scale"]["z"].AsFloat * factor
                     );
 
-                    _objects.Add(newMarker.gameObject);
+                    _objects.Add(newMarker);
                 }
             }
         }
